@@ -1,0 +1,10 @@
+namespace PrimitivePlus
+{
+    public enum PrimitivePlusType
+    {
+        Cube,
+        Sphere,
+        Heart,
+        Cone
+    }
+}

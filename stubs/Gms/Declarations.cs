@@ -1,0 +1,23 @@
+// Stand-in for the Google Play services Java bindings that src/ declares against: declarations only,
+// since nothing calls them.
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public class Status
+    {
+    }
+
+    public class PendingResult<R>
+    {
+    }
+
+    public class GoogleApiClient
+    {
+    }
+}
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public class Stats_LoadPlayerStatsResultObject
+    {
+    }
+}
