@@ -117,7 +117,7 @@ public static class GameScene
         gameManager.gameObjects = world;
         gameManager.vibeOn = true;
         gameManager.railBoxPrefab = RailBox(null, 0, true);
-        gameManager.blackHoleRailPrefab = BlackHoleRailBox();
+        gameManager.blackHoleRailPrefab = RailBox(null, 0, true, true);
         gameManager.pinBoxPrefab = PinBox();
         gameManager.coinBoxPrefab = new GameObject[18];
         for (int i = 0; i < 18; i++)
@@ -321,46 +321,39 @@ public static class GameScene
     }
 
     /// <summary>
-    /// The start rail boxes have no RailColorChange, so landing on them is silent.
+    /// The start rail boxes have no RailColorChange, so landing on them is silent. A black-hole rail
+    /// has a hole: a pin box placed over its PinDestroyer turns into jump coins and the spring that
+    /// jumps it, and an enemy in the hole crushes a ball that falls in.
     /// </summary>
-    static GameObject RailBox(Transform parent, float z, bool colored)
+    static GameObject RailBox(Transform parent, float z, bool colored, bool blackHole = false)
     {
-        GameObject box = Make("RailBox", parent, 0, 0, z, false);
-        box.tag = "RailBox";
+        GameObject box = Make(blackHole ? "BlackHoleRailBox" : "RailBox", parent, 0, 0, z, false);
+        box.tag = blackHole ? "RailBoxDestroyer" : "RailBox";
         Box(box, -10.5f, new Vector3(4, 4, 1), true);
         RailMaker maker = box.AddComponent<RailMaker>();
-        GameObject rail = Rail("Rail", box.transform, -20, 20, true);
-        maker.railCollider = new[] { rail.GetComponent<BoxCollider>() };
+        GameObject[] rails = blackHole
+            ? new[] { Rail("Rail", box.transform, -26, 8, true), Rail("Rail", box.transform, -12, 4, true) }
+            : new[] { Rail("Rail", box.transform, -20, 20, true) };
+        maker.railCollider = Array.ConvertAll(rails, rail => rail.GetComponent<BoxCollider>());
         if (colored)
         {
-            RailColorChange change = rail.AddComponent<RailColorChange>();
+            RailColorChange change = rails[0].AddComponent<RailColorChange>();
             change.neonPattern = neonPattern;
             change.greenNeonPattern = greenNeonPattern;
-            change._meshRenderer = Renderers(rail.transform, false);
+            change._meshRenderer = Renderers(rails[0].transform, false);
         }
         GameObject crushZone = Make("CrushJone", box.transform);
         crushZone.tag = "CrushJone";
-        maker.crushZoneCollider = new[] { Box(crushZone, -5, new Vector3(4, 4, 1), true) };
+        BoxCollider crushZoneCollider = Box(crushZone, -5, new Vector3(4, 4, 1), true);
+        maker.crushZoneCollider = Array.ConvertAll(rails, rail => crushZoneCollider);
         maker.makePos = Make("MakePos", box.transform, 0, 0, 60).transform;
         maker.revivePos = Make("RevivePos", box.transform, 0, 0.5f, 5).transform;
         maker.enumyPos = new Transform[0];
         maker.enumyPos2 = Make("EnumyPos", box.transform, 0, 0, -20).transform;
-        return box;
-    }
-
-    /// <summary>
-    /// A rail with a hole: a pin box placed over its PinDestroyer turns into jump coins and the spring
-    /// that jumps the hole; the spring also makes the rail that this box, with no RailMaker, does not.
-    /// </summary>
-    static GameObject BlackHoleRailBox()
-    {
-        GameObject box = Make("BlackHoleRailBox", null, 0, 0, 0, false);
-        box.tag = "RailBoxDestroyer";
-        Box(box, -10.5f, new Vector3(4, 4, 1), true);
-        Rail("Rail", box.transform, -26, 8, true);
-        Rail("Rail", box.transform, -12, 4, true);
-        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -17.5f);
-        hole.AddComponent<SphereCollider>().isTrigger = true;
+        if (!blackHole)
+            return box;
+        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -18);
+        Box(hole, 0, new Vector3(4, 2, 8), true);
         Body(hole);
         hole.AddComponent<EnumyControl>();
         GameObject pinDestroyer = Make("PinDestroyer", box.transform, 0, 0, -20);
@@ -368,7 +361,7 @@ public static class GameScene
         Body(pinDestroyer);
         PinDestroyer destroyer = pinDestroyer.AddComponent<PinDestroyer>();
         destroyer._transform = Make("JumpCoinPos", box.transform, 0, 0, -18).transform;
-        destroyer.spring = Spring(box.transform, -23, false, 60);
+        destroyer.spring = Spring(box.transform, -23, false);
         return box;
     }
 

@@ -7,7 +7,16 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static ISocialPlatform Active { get; set; } = new LocalPlatform();
+        static ISocialPlatform active;
+
+        /// <summary>
+        /// Set to null, it is the local platform again.
+        /// </summary>
+        public static ISocialPlatform Active
+        {
+            get => active ?? (active = new LocalPlatform());
+            set => active = value;
+        }
 
         public static ILocalUser localUser => Active.localUser;
 
