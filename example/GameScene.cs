@@ -9,8 +9,8 @@ using UnityEngine.UI;
 ///
 /// Track layout along z: a rail box's root stands 10 past the end of its solid 20-long rail, and its
 /// trigger sits at that end, so the ball enters it on leaving the rail. The pin box it places at its
-/// root then stands on the next rail, pins first and its trigger after them, and its continue point
-/// lies on the next rail too. makePos is three rails ahead, where the last of the track ends.
+/// root then stands on the first half of the next rail, pins first and its trigger after them; the
+/// rail's own pattern stands on its second half. makePos is three rails ahead, where the track ends.
 /// </summary>
 public static class GameScene
 {
@@ -117,14 +117,14 @@ public static class GameScene
         gameManager.gameObjects = world;
         gameManager.vibeOn = true;
         gameManager.railBoxPrefab = RailBox(null, 0, true);
-        gameManager.blackHoleRailPrefab = RailBox(null, 0, true, true);
+        gameManager.blackHoleRailPrefab = BlackHoleRailBox();
         gameManager.pinBoxPrefab = PinBox();
         gameManager.coinBoxPrefab = new GameObject[18];
         for (int i = 0; i < 18; i++)
             gameManager.coinBoxPrefab[i] = PatternBox(i);
         gameManager.jumpCoinBoxPrefab = Make("JumpCoinBox", null, 0, 0, 0, false);
         gameManager.jumpCoinBoxPrefab.tag = "CoinBox";
-        Box(gameManager.jumpCoinBoxPrefab, 2, new Vector3(4, 4, 4), true);
+        Box(gameManager.jumpCoinBoxPrefab, 5, new Vector3(4, 4, 1), true);
         CoinSet jumpCoins = gameManager.jumpCoinBoxPrefab.AddComponent<CoinSet>();
         jumpCoins.coin = Coins(gameManager.jumpCoinBoxPrefab.transform, 1, 0, 2, 4);
         jumpCoins.coinPos = new Transform[0];
@@ -321,38 +321,46 @@ public static class GameScene
     }
 
     /// <summary>
-    /// The start rail boxes have no RailColorChange, so landing on them is silent. A black-hole rail
-    /// has a hole: a pin box placed over its PinDestroyer turns into jump coins and the spring that
-    /// jumps it, and an enemy in the hole crushes a ball that falls in.
+    /// The start rail boxes have no RailColorChange, so landing on them is silent.
     /// </summary>
-    static GameObject RailBox(Transform parent, float z, bool colored, bool blackHole = false)
+    static GameObject RailBox(Transform parent, float z, bool colored)
     {
-        GameObject box = Make(blackHole ? "BlackHoleRailBox" : "RailBox", parent, 0, 0, z, false);
-        box.tag = blackHole ? "RailBoxDestroyer" : "RailBox";
+        GameObject box = Make("RailBox", parent, 0, 0, z, false);
+        box.tag = "RailBox";
         Box(box, -10.5f, new Vector3(4, 4, 1), true);
         RailMaker maker = box.AddComponent<RailMaker>();
-        GameObject[] rails = blackHole
-            ? new[] { Rail("Rail", box.transform, -26, 8, true), Rail("Rail", box.transform, -12, 4, true) }
-            : new[] { Rail("Rail", box.transform, -20, 20, true) };
-        maker.railCollider = Array.ConvertAll(rails, rail => rail.GetComponent<BoxCollider>());
+        GameObject rail = Rail("Rail", box.transform, -20, 20, true);
+        maker.railCollider = new[] { rail.GetComponent<BoxCollider>() };
         if (colored)
         {
-            RailColorChange change = rails[0].AddComponent<RailColorChange>();
+            RailColorChange change = rail.AddComponent<RailColorChange>();
             change.neonPattern = neonPattern;
             change.greenNeonPattern = greenNeonPattern;
-            change._meshRenderer = Renderers(rails[0].transform, false);
+            change._meshRenderer = Renderers(rail.transform, false);
         }
         GameObject crushZone = Make("CrushJone", box.transform);
         crushZone.tag = "CrushJone";
-        BoxCollider crushZoneCollider = Box(crushZone, -5, new Vector3(4, 4, 1), true);
-        maker.crushZoneCollider = Array.ConvertAll(rails, rail => crushZoneCollider);
+        maker.crushZoneCollider = new[] { Box(crushZone, -5, new Vector3(4, 4, 1), true) };
         maker.makePos = Make("MakePos", box.transform, 0, 0, 60).transform;
         maker.revivePos = Make("RevivePos", box.transform, 0, 0.5f, 5).transform;
         maker.enumyPos = new Transform[0];
-        maker.enumyPos2 = Make("EnumyPos", box.transform, 0, 0, -20).transform;
-        if (!blackHole)
-            return box;
-        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -18);
+        maker.enumyPos2 = Make("EnumyPos", box.transform, 0, 0, -15).transform;
+        return box;
+    }
+
+    /// <summary>
+    /// A rail with a hole, and no RailMaker: a pin box placed over its PinDestroyer turns into jump
+    /// coins and the spring that jumps the hole and makes the rail that this box does not. An enemy
+    /// in the hole crushes a ball that falls in. Its rails are plain, so a fever runs over it.
+    /// </summary>
+    static GameObject BlackHoleRailBox()
+    {
+        GameObject box = Make("BlackHoleRailBox", null, 0, 0, 0, false);
+        box.tag = "RailBoxDestroyer";
+        Box(box, -10.5f, new Vector3(4, 4, 1), true);
+        Rail("Rail", box.transform, -28, 4, true);
+        Rail("Rail", box.transform, -14, 8, true);
+        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -22);
         Box(hole, 0, new Vector3(4, 2, 8), true);
         Body(hole);
         hole.AddComponent<EnumyControl>();
@@ -360,8 +368,8 @@ public static class GameScene
         Box(pinDestroyer, 0, new Vector3(4, 4, 2), true);
         Body(pinDestroyer);
         PinDestroyer destroyer = pinDestroyer.AddComponent<PinDestroyer>();
-        destroyer._transform = Make("JumpCoinPos", box.transform, 0, 0, -18).transform;
-        destroyer.spring = Spring(box.transform, -23, false);
+        destroyer._transform = Make("JumpCoinPos", box.transform, 0, 0, -22).transform;
+        destroyer.spring = Spring(box.transform, -27, false, 60);
         return box;
     }
 
