@@ -8,9 +8,10 @@ using UnityEngine.UI;
 /// the prefabs that GameManager pools. Art is left blank.
 ///
 /// Track layout along z: a rail box's root stands 10 past the end of its solid 20-long rail, and its
-/// trigger sits at that end, so the ball enters it on leaving the rail. The pin box it places at its
-/// root then stands on the first half of the next rail, pins first and its trigger after them; the
-/// rail's own pattern stands on its second half. makePos is three rails ahead, where the track ends.
+/// trigger starts at that end, so the ball enters it as it rolls onto the next rail. The pin box it
+/// places at its root then stands on the first half of the next rail, pins first and its trigger
+/// after them; the rail's own pattern stands on its second half. makePos is three rails ahead, where
+/// the track ends.
 /// </summary>
 public static class GameScene
 {
@@ -327,7 +328,7 @@ public static class GameScene
     {
         GameObject box = Make("RailBox", parent, 0, 0, z, false);
         box.tag = "RailBox";
-        Box(box, -10.5f, new Vector3(4, 4, 1), true);
+        Box(box, -9.5f, new Vector3(4, 4, 1), true);
         RailMaker maker = box.AddComponent<RailMaker>();
         GameObject rail = Rail("Rail", box.transform, -20, 20, true);
         maker.railCollider = new[] { rail.GetComponent<BoxCollider>() };

@@ -67,7 +67,7 @@ public class GameTests
         float ball = gameManager.player.position.z;
         RailMaker[] rails = GameManager.railBoxPool.Where(r => r.activeSelf).Select(r => r.GetComponent<RailMaker>()).ToArray();
         Assert.Contains(rails, rail => rail.transform.position.z >= ball + 40);
-        Assert.All(rails, rail => Assert.True(rail.transform.position.z - 10.5f > ball - 16));
+        Assert.All(rails, rail => Assert.True(rail.transform.position.z - 9.5f > ball - 16));
         Assert.Contains(rails, rail => rail.revivePos.position == gameManager.Ball().continuePos);
         Assert.Contains(GameManager.pinBoxPool, box => box.activeSelf);
         RailColorChange under = rails.Single(r => r.transform.position.z - 30 <= ball && ball <= r.transform.position.z - 10).railCollider[0].GetComponent<RailColorChange>();
