@@ -18,10 +18,12 @@ public static class GameScene
     static Material[] neonPattern, greenNeonPattern;
 
     /// <summary>
-    /// Loads the scene and shows its menu for half a second.
+    /// Starts the app afresh, so that a run repeats, then loads the scene and shows its menu for half
+    /// a second.
     /// </summary>
     public static GameManager Load()
     {
+        UnityEngine.Random.InitState(1);
         Time.timeScale = 1f;
         Time.fixedDeltaTime = 0.02f;
         SceneControl.reStart = false;

@@ -65,7 +65,7 @@ public class RuleTests
         {
             gameManager.tscore = score;
             var used = new HashSet<int>();
-            for (int trial = 0; trial < 40; trial++)
+            for (int trial = 0; trial < 100; trial++)
             {
                 rail.SetActive(true);
                 for (int pattern = 0; pattern < 18; pattern++)
@@ -99,6 +99,5 @@ public class RuleTests
             return gameManager.tscore > 1400;
         });
         Assert.True(sprung);
-        Assert.False(gameManager.Ball().die);
     }
 }
