@@ -13,9 +13,11 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public string lastTrigger;
 
-        public void SetTrigger(string name) => lastTrigger = name;
+        public void SetTrigger(string name)
+        {
+        }
+
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
@@ -91,12 +93,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public readonly int width, height;
-
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
     }
 

@@ -168,7 +168,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner, string name)
         {
             foreach (var coroutine in coroutines)
-                if (coroutine.owner == owner && (name == null || coroutine.name == name))
+                if (ReferenceEquals(coroutine.owner, owner) && (name == null || coroutine.name == name))
                     coroutine.done = true;
         }
 
@@ -215,10 +215,9 @@ namespace UnityEngine
     {
         internal static double timeValue, unscaledTimeValue;
         internal static bool inFixedStep;
-        public static int frameCount;
+        internal static int frameCount;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float time => (float)timeValue;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : Engine.FrameTime * timeScale;
     }
 }
@@ -248,7 +247,7 @@ namespace UnityEngine.SceneManagement
             var builder = builders[pending];
             pending = null;
             foreach (var gameObject in Engine.objects.ToArray())
-                if (gameObject.transform.parent == null && !gameObject.keptOnLoad)
+                if (gameObject.transform.parentField == null && !gameObject.keptOnLoad)
                     Object.Destroy(gameObject);
             Engine.loading = true;
             try
@@ -260,7 +259,7 @@ namespace UnityEngine.SceneManagement
                 Engine.loading = false;
             }
             foreach (var gameObject in Engine.objects.ToArray())
-                if (gameObject.transform.parent == null && gameObject.activeInHierarchy)
+                if (gameObject.transform.parentField == null && gameObject.activeInHierarchy)
                     Engine.Activate(gameObject);
         }
     }

@@ -99,7 +99,7 @@ namespace UnityEngine
             var gameObject = obj as GameObject;
             if (gameObject == null)
                 return;
-            gameObject.transform.parent?.children.Remove(gameObject.transform);
+            gameObject.transform.parentField?.children.Remove(gameObject.transform);
             MarkDestroyed(gameObject);
             Engine.objects.RemoveAll(o => o.destroyed);
         }
@@ -153,8 +153,7 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public bool activeSelf { get; internal set; } = true;
-        public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
+        public bool activeInHierarchy => activeSelf && !destroyed && (transform.parentField == null || transform.parentField.gameObject.activeInHierarchy);
 
         void Attach(Component component)
         {
@@ -276,12 +275,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-
-        public Transform parent
-        {
-            get => parentField;
-            set => SetParent(value);
-        }
 
         public Transform root => parentField == null ? this : parentField.root;
 

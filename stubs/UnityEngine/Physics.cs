@@ -117,7 +117,7 @@ namespace UnityEngine
 
     public class Collision
     {
-        public readonly Collider collider;
+        readonly Collider collider;
         internal Collision(Collider collider) => this.collider = collider;
         public GameObject gameObject => collider.gameObject;
     }
