@@ -66,7 +66,6 @@ public class BowlingTests
         Assert.True(RenderSettings.skybox.GetColor("_Tint").r > 0.9f);
         Assert.True(gameManager.tscore > 0);
 
-        int score = gameManager.tscore;
         Engine.Run(10, () => gameManager.feverScoreLabel.text == "20");
         Assert.Equal("20", gameManager.feverScoreLabel.text);
 
