@@ -29,7 +29,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void BonusSlotsPayTheNextPinScoresThenShiftAndOnlyThreeOpen()
+    public void BonusSlotsPayShiftAndOnlyThreeOpenAndFeverPinsAddToTheScore()
     {
         GameManager gameManager = GameScene.Load();
         gameManager.StrikeCountBonusPlus();
@@ -53,6 +53,14 @@ public class RuleTests
         Assert.All(gameManager.strikePlusOn, slot => Assert.True(slot.activeSelf));
         Engine.Run(0.06f);
         Assert.Equal(20 + 180 + 30, gameManager.tscore);
+
+        gameManager.FeverCount();
+        gameManager.FeverCount();
+        Engine.Run(0.06f);
+        Assert.Equal("20", gameManager.feverScoreLabel.text);
+        Assert.Equal(20 + 180 + 30 + 20, gameManager.tscore);
+        Engine.Run(2);
+        Assert.Equal("", gameManager.feverScoreLabel.text);
     }
 
     [Fact]
