@@ -157,7 +157,7 @@ public class GameManager : MonoBehaviour {
   /// </summary>
   void Update () {
     if (player.position.z > 2000) {
-      pscore = tscore;
+      pscore = tscore - fscore;
       TransformReturn ();            
     }
   }

@@ -64,6 +64,25 @@ public class RuleTests
     }
 
     [Fact]
+    public void TheWorldShiftCountsTheFeverScoreOnce()
+    {
+        GameManager gameManager = Play.Launched();
+        for (int i = 0; i < 20; i++)
+            gameManager.FeverCount();
+        gameManager.player.position = new Vector3(0, 0.5f, 1995);
+        int before = 0;
+        Engine.Run(1, () =>
+        {
+            if (gameManager.player.position.z < 1000)
+                return true;
+            before = gameManager.tscore;
+            return false;
+        });
+        Engine.Run(0.06f);
+        Assert.Equal(before + 20, gameManager.tscore);
+    }
+
+    [Fact]
     public void PatternsAreChosenFromRangesThatRiseWithTheScore()
     {
         GameManager gameManager = GameScene.Load();
