@@ -11,7 +11,8 @@ using UnityEngine.UI;
 /// trigger starts at that end, so the ball enters it as it rolls onto the next rail. The pin box it
 /// places at its root then stands on the first half of the next rail, pins first and its trigger
 /// after them; the rail's own pattern stands on its second half. makePos is three rails ahead, where
-/// the track ends.
+/// the track ends. A black-hole rail box is laid out the same way, with a hole before its last 10 of
+/// rail.
 /// </summary>
 public static class GameScene
 {
@@ -326,13 +327,13 @@ public static class GameScene
     /// <summary>
     /// The start rail boxes have no RailColorChange, so landing on them is silent.
     /// </summary>
-    static GameObject RailBox(Transform parent, float z, bool colored)
+    static GameObject RailBox(Transform parent, float z, bool colored, float railLength = 20)
     {
         GameObject box = Make("RailBox", parent, 0, 0, z, false);
         box.tag = "RailBox";
         Box(box, -9.5f, new Vector3(4, 4, 1), true);
         RailMaker maker = box.AddComponent<RailMaker>();
-        GameObject rail = Rail("Rail", box.transform, -20, 20, true);
+        GameObject rail = Rail("Rail", box.transform, -10 - railLength / 2, railLength, true);
         maker.railCollider = new[] { rail.GetComponent<BoxCollider>() };
         if (colored)
         {
@@ -352,19 +353,16 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A rail with a hole, and no RailMaker: a pin box placed over its PinDestroyer turns into jump
-    /// coins and the spring that jumps the hole and makes the rail that this box does not. An enemy
-    /// in the hole crushes a ball that falls in. Its rails are plain, so a fever runs over it.
+    /// A rail box whose last rail comes after a hole: a pin box placed over its PinDestroyer turns
+    /// into jump coins and the spring that jumps the hole, which RailBoxDestroyer takes down behind the
+    /// ball. An enemy in the hole crushes a ball that falls in.
     /// </summary>
     static GameObject BlackHoleRailBox()
     {
-        GameObject box = Make("BlackHoleRailBox", null, 0, 0, 0, false);
-        box.tag = "RailBoxDestroyer";
-        Box(box, -10.5f, new Vector3(4, 4, 1), true);
+        GameObject box = RailBox(null, 0, false, 10);
         Rail("Rail", box.transform, -28, 4, true);
-        Rail("Rail", box.transform, -14, 8, true);
-        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -22);
-        Box(hole, 0, new Vector3(4, 2, 8), true);
+        GameObject hole = Make("BlackHole", box.transform, 0, -1.5f, -23);
+        Box(hole, 0, new Vector3(4, 2, 6), true);
         Body(hole);
         hole.AddComponent<EnumyControl>();
         GameObject pinDestroyer = Make("PinDestroyer", box.transform, 0, 0, -20);
@@ -372,7 +370,8 @@ public static class GameScene
         Body(pinDestroyer);
         PinDestroyer destroyer = pinDestroyer.AddComponent<PinDestroyer>();
         destroyer._transform = Make("JumpCoinPos", box.transform, 0, 0, -22).transform;
-        destroyer.spring = Spring(box.transform, -27, false, 60);
+        destroyer.spring = Spring(box.transform, -27, false);
+        destroyer.spring.tag = "RailBoxDestroyer";
         return box;
     }
 

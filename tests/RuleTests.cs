@@ -127,4 +127,45 @@ public class RuleTests
         });
         Assert.True(sprung);
     }
+
+    [Fact]
+    public void BlackHoleRailsInARowEachGetTheirSpringAndAFeverClearsOneAhead()
+    {
+        GameManager gameManager = Play.Launched();
+        // Black-hole rails come past 1000 points, long after the first pin box.
+        Engine.Run(10, () => gameManager.Camera().firstCrush);
+        GameObject[] holes = BlackHolesAhead(2);
+        var springs = new HashSet<SpringControl>();
+        Engine.Run(10, () =>
+        {
+            springs.UnionWith(GameObject.FindGameObjectsWithTag("RailBoxDestroyer").Select(spring => spring.GetComponent<SpringControl>()));
+            return gameManager.player.position.z > holes[1].transform.position.z;
+        });
+        Assert.Equal(2, springs.Count);
+        Assert.False(gameManager.Ball().die);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("RailBoxDestroyer"));
+
+        for (int i = 0; i < 4; i++)
+            Play.Bowl(gameManager, 10);
+        GameObject ahead = BlackHolesAhead(1)[0];
+        Play.Bowl(gameManager, 10);
+        Engine.Run(3, () => gameManager.Ball().feverRail.activeSelf);
+        Assert.False(ahead.activeSelf);
+    }
+
+    /// <summary>
+    /// Turns the farthest rails ahead into black-hole rails, as RailMaker places them past 1000 points.
+    /// </summary>
+    static GameObject[] BlackHolesAhead(int count)
+    {
+        GameObject[] rails = GameObject.FindGameObjectsWithTag("RailBox").OrderBy(rail => rail.transform.position.z).TakeLast(count).ToArray();
+        GameObject[] holes = GameManager.blackHoleRailBoxPool.Where(hole => !hole.activeSelf).Take(count).ToArray();
+        for (int i = 0; i < count; i++)
+        {
+            rails[i].SetActive(false);
+            holes[i].transform.position = rails[i].transform.position;
+            holes[i].SetActive(true);
+        }
+        return holes;
+    }
 }
