@@ -30,15 +30,11 @@ static class Play
     public static PinManager Bowl(GameManager gameManager, int down)
     {
         PinManager box = null;
-        Engine.Run(10, () => (box = GameManager.pinBoxPool.Select(p => p.GetComponent<PinManager>())
-            .FirstOrDefault(p => p.gameObject.activeSelf && p._boxCollider.enabled && Trigger(p) > gameManager.player.position.z + 2)) != null);
-        for (int i = 0; i < down; i++)
-            box.pin[i].localRotation = Quaternion.AngleAxis(90, Vector3.right);
-        Engine.Run(10, () => gameManager.player.position.z > Trigger(box) - 0.5f);
+        Engine.Run(10, () => (box = Bowler.PinSetAhead(gameManager, 2)) != null);
+        Bowler.KnockDown(box, down);
+        Engine.Run(10, () => gameManager.player.position.z > Bowler.Trigger(box) - 0.5f);
         return box;
     }
-
-    static float Trigger(PinManager box) => box.transform.position.z + box._boxCollider.center.z;
 
     /// <summary>
     /// Puts the enemy of a pattern box in the ball's way and runs until it crushes the ball.
