@@ -288,12 +288,13 @@ public class GameManager : MonoBehaviour {
   }
   /// <summary>
   /// Amounts add up in plusScoreInt until PinManager zeroes it on the next pin hit. Each call
-  /// starts a new one-second hide timer.
+  /// restarts the one-second hide timer.
   /// </summary>
   public void PlusScoreUp (int score) {
     plusSocreGaui.MoveIn ();
     plusScoreInt = plusScoreInt + score;
     plusScoreLabel.text = "+" + plusScoreInt;
+    StopCoroutine ("PlusScoreOut");
     StartCoroutine ("PlusScoreOut");	
   }
   IEnumerator PlusScoreOut () {
