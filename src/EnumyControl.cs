@@ -7,15 +7,15 @@ public class EnumyControl : MonoBehaviour {
   /// Remembers the rail it touched so that rail's collider can be turned off when the player hits
   /// it.
   /// </summary>
-  void OnTriggerEnter(Collider player) {
-    if(player.tag == "Player") {
+  void OnTriggerEnter(Collider coll) {
+    if(coll.tag == "Player") {
       if(railCollider != null) {
         railCollider.enabled = false;
-        player.GetComponent<PlayerControl>().DieRailColliderSet(railCollider);
+        coll.GetComponent<PlayerControl>().DieRailColliderSet(railCollider);
       }
-      player.GetComponent<PlayerControl>().EnumyCrush();
-    }else if(player.tag == "Rail") {
-      railCollider = player;
+      coll.GetComponent<PlayerControl>().EnumyCrush();
+    }else if(coll.tag == "Rail") {
+      railCollider = coll;
     }
   }
 }
