@@ -33,7 +33,7 @@ public class GooglePlayManager : MonoBehaviour
     /// Static, so it survives scene reloads. After one successful sign-in, every later Start fills
     /// in the name and icon again.
     /// </summary>
-    private static bool gameStart= false;
+    private static bool signedIn= false;
 
     private int highScore;
 
@@ -41,7 +41,7 @@ public class GooglePlayManager : MonoBehaviour
     private void Start()
     {
      
-        if(gameStart)
+        if(signedIn)
         StartCoroutine(IconSet());
 
       
@@ -79,7 +79,7 @@ public class GooglePlayManager : MonoBehaviour
             _uiManager.FadeOut();
             StartCoroutine(IconSet());
 
-            gameStart = true;
+            signedIn = true;
 
            
         }
